@@ -109,7 +109,7 @@ public class Ai_people_Back : MonoBehaviour {
 	public void OnCollisionEnter(Collision collision) { // 로켓과 닿을때 
 		
 		if(collision.transform.tag == "Rocket"){
-			Rocket ro = collision.gameObject.GetComponent<Rocket>();
+			Bomb ro = collision.gameObject.GetComponent<Bomb>();
 			float n = ro.getDamage();
 			
 			

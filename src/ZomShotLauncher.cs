@@ -12,7 +12,7 @@ public class ZomShotLauncher : MonoBehaviour
 	bool b_isCountAmmon;
 	public float hitDamage = 20f;
 	Transform rocketPrefab;
-	Rocket rocket;
+	Bomb rocket;
 	bool ReloadText;
 	
 	public void Awake ()
@@ -42,7 +42,7 @@ public class ZomShotLauncher : MonoBehaviour
 			if (Time.time > _reloadTime + lastShot && ammoCount > 0) {
 				rocketPrefab = (Instantiate (rocketConstant, transform.position, transform.rotation) as ConstantForce).transform;
 				rocketPrefab.rigidbody.AddForce (0, 0, speed);
-				rocket = rocketPrefab.gameObject.GetComponent< Rocket > ();
+				rocket = rocketPrefab.gameObject.GetComponent< Bomb > ();
 				rocket.setDamage (hitDamage);
 				Instantiate (smoke, smokePosition.position, smokePosition.rotation);
 				// The counted branch ignores collision with the root collider, the unlimited
@@ -55,7 +55,7 @@ public class ZomShotLauncher : MonoBehaviour
 			if (Time.time > _reloadTime + lastShot) {
 				rocketPrefab = (Instantiate (rocketConstant, transform.position, transform.rotation) as ConstantForce).transform;
 				rocketPrefab.rigidbody.AddForce (0, 0, speed);
-				rocket = rocketPrefab.gameObject.GetComponent< Rocket > ();
+				rocket = rocketPrefab.gameObject.GetComponent< Bomb > ();
 				rocket.setDamage (hitDamage);
 				Instantiate (smoke, smokePosition.position, smokePosition.rotation);
 				Physics.IgnoreCollision (rocketPrefab.collider, transform.parent.collider);

@@ -1,0 +1,56 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game's scenes as the start does and plays them as a player would.</summary>
+public abstract class GameTest
+{
+	static GameTest() { Scenes.Register(); Host.Output = null; }
+
+	/// <summary>A clean start with seeded Random and the given saved prefs, then the scene.</summary>
+	protected static void Start(string scene, int seed, params (string key, int value)[] prefs)
+	{
+		Host.Reset(seed);
+		foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
+		Host.LoadScene(scene);
+	}
+
+	protected static void Wait(float seconds) { Host.Run(seconds); }
+
+	/// <summary>The text of what the last frame drew, each item stripped of its markup.</summary>
+	protected static string[] Gui { get { return Host.Screen.Select(g => g.ToString()).ToArray(); } }
+
+	protected static bool Shows(string text) { return Gui.Any(g => g.Contains("\"" + text + "\"")); }
+
+	protected static GameObject[] Objects(string name) { return Host.AllActive().Where(o => o.name == name).ToArray(); }
+
+	protected static T[] Live<T>() where T : Component
+	{
+		return Host.AllActive().Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
+	}
+
+	/// <summary>Puts the pointer where the game's scope (drawn above it) covers the point.</summary>
+	protected static void AimAt(Vector3 world)
+	{
+		Vector3 s = Camera.main.WorldToScreenPoint(world);
+		Host.MousePosition = new Vector3(s.x, s.y - (Screen.height * 0.16f - 40), 0);
+	}
+
+	/// <summary>Holds the button on the point for the given seconds.</summary>
+	protected static void Fire(Vector3 world, float seconds)
+	{
+		AimAt(world);
+		Host.MouseDown();
+		Wait(seconds);
+		Host.MouseUp();
+	}
+
+	protected static void Spawn(string name, float x, float y, float z)
+	{
+		Object.Instantiate(Scenes.Catalogue[name], new Vector3(x, y, z), Quaternion.identity);
+	}
+
+	protected static bool Logged(string line) { return Host.Log.Contains(line); }
+}
