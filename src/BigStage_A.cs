@@ -29,7 +29,7 @@ public class BigStage_A : MonoBehaviour {
 	*/
 	void Start () {
 		//시작시 클리어한 스테이지번호를 불러옴
-		clear_Big_A = PlayerPrefs.GetInt("St_Big_A", 1);		//if -> set 1
+		clear_Big_A = PlayerPrefs.GetInt("HightStage", 1);		//if -> set 1
 		// Read from a per-button key, so each button looks up its own "St_Mini" entry.
 		clearlNum 	= PlayerPrefs.GetInt("St_Mini" + buttonNum, 0);		//if -> set 0
 		

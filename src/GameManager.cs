@@ -527,6 +527,12 @@ public class GameManager : MonoBehaviour {
             // Doubling the threshold from 8 spawns civilians at 8, 16, 32 and 64 kills.
             peoplenext = peoplenext + peoplenext;
         }
+        // The stage's monster count cleared: StageClear, and EndMenuTime unlocks the next stage.
+        if (zombieKill == zombieTotalOld)
+        {
+            gameOverT = 1;
+            StartCoroutine("EndMenuTime");
+        }
 
     }
     //People

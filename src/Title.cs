@@ -57,6 +57,7 @@ public class Title : MonoBehaviour
 		} else {
 			currentGun = 1;
 		}
+		PlayerPrefs.SetInt ("currentGun", currentGun);
 
 		widthCnt = Screen.width;
 		hightCnt = Screen.height;
@@ -117,6 +118,7 @@ public class Title : MonoBehaviour
 	{
 		//좌측마우스 누르면
 		if (Input.GetButtonDown("Fire1")) {
+			Check ();
 			Application.LoadLevel ("Stage_A");
 			
 		}

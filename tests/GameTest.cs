@@ -22,7 +22,11 @@ public abstract class GameTest
 	/// <summary>The text of what the last frame drew, each item stripped of its markup.</summary>
 	protected static string[] Gui { get { return Host.Screen.Select(g => g.ToString()).ToArray(); } }
 
-	protected static bool Shows(string text) { return Gui.Any(g => g.Contains("\"" + text + "\"")); }
+	/// <summary>Whether an item of the last frame shows this text (markup and outer spaces aside).</summary>
+	protected static bool Shows(string text)
+	{
+		return Gui.Any(g => g.IndexOf('"') >= 0 && g.Substring(g.IndexOf('"') + 1, g.LastIndexOf('"') - g.IndexOf('"') - 1).Trim() == text);
+	}
 
 	protected static GameObject[] Objects(string name) { return Host.AllActive().Where(o => o.name == name).ToArray(); }
 
@@ -53,4 +57,33 @@ public abstract class GameTest
 	}
 
 	protected static bool Logged(string line) { return Host.Log.Contains(line); }
+}
+
+public abstract class StageTest : GameTest
+{
+	/// <summary>Presses the GUI button with this text, as drawn on the last frame.</summary>
+	protected static void Click(string text)
+	{
+		GuiItem b = Host.Screen.First(g => g.kind == "Button" && g.text == text);
+		Host.MousePosition = new Vector3(b.rect.x + b.rect.width / 2, Screen.height - (b.rect.y + b.rect.height / 2), 0);
+		Host.MouseDown();
+		Wait(0.02f);
+		Host.MouseUp();
+	}
+
+	/// <summary>Shoots whatever monster stands nearest until the kill count shows, or time runs out.</summary>
+	protected static void Hunt(int kills, float seconds)
+	{
+		for (float t = 0; t < seconds && !Shows("Kill:" + kills); t += 0.1f)
+		{
+			GameObject target = Host.AllActive()
+				.Where(o => o.tag == "Zombie" && o.GetComponent<Collider>() != null && o.GetComponent<MonoBehaviour>() != null && o.name != "head")
+				.OrderBy(o => o.transform.position.z).FirstOrDefault();
+			if (target == null) { Host.MouseUp(); Wait(0.1f); continue; }
+			AimAt(target.transform.position + new Vector3(0, 0.8f, 0));
+			Host.MouseDown();
+			Wait(0.1f);
+		}
+		Host.MouseUp();
+	}
 }
