@@ -134,8 +134,11 @@ public static class Scenes
 
 		GameObject gmObj = Obj("GameManager", null, 0, 1.5f, -9);
 		var gm = gmObj.AddComponent<GameManager>();
-		gmObj.AddComponent<AudioSource>();
+		var music = gmObj.AddComponent<AudioSource>();
 		Fill(gm, null, impact);
+		music.clip = gm.sndStage;
+		music.loop = true;
+		music.Play();
 		gm.skin = new GUISkin();
 		gm.weapon1 = Weapon(gmObj, 1, out gm.weapon1_shot, out gm.weapon1_Relode);
 		gm.weapon2 = Weapon(gmObj, 2, out gm.weapon2_shot, out gm.weapon2_Relode);
