@@ -163,7 +163,7 @@ public static class Scenes
 		zombie._collider = body.AddComponent<BoxCollider>();
 		zombie._animation = Fill(zombie, body.AddComponent<Animation>(), impact);
 		zombie.ManMapping = Model(body);
-		GameObject head = Obj("head", body, 0, 3.0f, 0.45f, "Zombie");
+		GameObject head = Obj("head", body, 0, 3.4f, 0, "Zombie");
 		Box<SphereCollider>(head, 0, 0.4f, 0, 0);
 		var headPoint = head.AddComponent<DamigePoint_Head>();
 		headPoint.Ai_zombie = body;
@@ -271,7 +271,7 @@ public static class Scenes
 		GameObject flyerBody = Obj("airmon", flyerRoot, 0, 0, 0, "Zombie");
 		var flyer = flyerBody.AddComponent<Backup_airmonAni>();
 		Box<BoxCollider>(flyerBody, 1, 1, 1, 1);
-		Fill(flyer, flyerBody.AddComponent<Animation>(), impact, "opn_01", "opn_02", "opn_03");
+		flyer._animation = Fill(flyer, flyerBody.AddComponent<Animation>(), impact, "opn_01", "opn_02", "opn_03");
 		flyer.WayPoint1 = way1; flyer.WayPoint_Player = wayPlayer; flyer.Target = target;
 		flyer.RocketLauncher = Launcher(flyerBody, smoke, thrust).gameObject;
 
@@ -280,7 +280,7 @@ public static class Scenes
 		var walker = walkerBody.AddComponent<Ai_people_Back>();
 		walkerBody.AddComponent<Renderer>();
 		Box<BoxCollider>(walkerBody, 0.9f, 0.8f, 1.8f, 0.6f);
-		Fill(walker, walkerBody.AddComponent<Animation>(), impact);
+		walker._animation = Fill(walker, walkerBody.AddComponent<Animation>(), impact);
 		walker.ManMapping = Model(walkerBody);
 		walker.WayPoint1 = way1; walker.WayPoint_Player = wayPlayer; walker.Target = target;
 

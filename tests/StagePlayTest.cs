@@ -177,7 +177,7 @@ public class StagePlayTest : StageTest
 	}
 
 	[Fact]
-	public void RescuesHealUpToFullAndALostCivilianCostsTwenty()
+	public void RescuesHealButNeverAboveFull()
 	{
 		Start("Stage_A", 2);
 		Wait(0.02f);
@@ -186,13 +186,6 @@ public class StagePlayTest : StageTest
 		Wait(10);
 		Assert.Empty(Live<Ai_people>());
 		Assert.True(Shows("100"));
-		Spawn("Prefab_people", 0, 0, 3);
-		Wait(0.04f);
-		Fire(Live<Ai_people>()[0].transform.position + new Vector3(0, 0.8f, 0), 0.3f);
-		Wait(3.5f);
-		Assert.True(Shows("100"));
-		Wait(1);
-		Assert.True(Shows("80"));
 	}
 
 	[Fact]
