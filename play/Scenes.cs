@@ -154,7 +154,7 @@ public static class Scenes
 		pause.SetActive(false);
 		gm.paush_main = pause.transform;
 
-		GameObject way1 = Obj("WayPoint1", null, 4, 0, 12), wayPlayer = Obj("WayPoint_Player", null, 0, 0, 2);
+		GameObject way1 = Obj("WayPoint1", null, 4, 0, 12), wayPlayer = Obj("WayPoint_Player", null, 0, 0, 1.5f);
 		GameObject target = Obj("Target", null, 0, 0, 1.5f);
 
 		// Zombie: the body under a root that its death removes, and its head zone.
@@ -263,7 +263,7 @@ public static class Scenes
 		Box<BoxCollider>(back, 1.6f, 1, 3.2f, 1);
 		Fill(midBack, back.AddComponent<Animation>(), impact, "idle_01", "idle_02", "walk_01", "run_01", "attk_01", "attk_02", "dmg_01", "dmg_02", "dmg_03", "dmg_04");
 		midBack.WayPoint1 = way1; midBack.WayPoint_Player = wayPlayer; midBack.Target = target;
-		midBack.RocketLauncher = Launcher(back, smoke, thrust);
+		midBack.RocketLauncher = Launcher(back, 0.3f, smoke, thrust);
 
 		// The launcher ignores its root's collider, so the flyer's root carries one that touches nothing.
 		GameObject flyerRoot = Add("Backup_airmonAni", new GameObject("Backup_airmonAni"));
@@ -273,7 +273,7 @@ public static class Scenes
 		Box<BoxCollider>(flyerBody, 1, 1, 1, 1);
 		flyer._animation = Fill(flyer, flyerBody.AddComponent<Animation>(), impact, "opn_01", "opn_02", "opn_03");
 		flyer.WayPoint1 = way1; flyer.WayPoint_Player = wayPlayer; flyer.Target = target;
-		flyer.RocketLauncher = Launcher(flyerBody, smoke, thrust).gameObject;
+		flyer.RocketLauncher = Launcher(flyerBody, 1.5f, smoke, thrust).gameObject;
 
 		GameObject walkerRoot = Add("Ai_people_Back", new GameObject("Ai_people_Back"));
 		GameObject walkerBody = Obj("people", walkerRoot, 0, 0, 0, "People");
@@ -320,9 +320,10 @@ public static class Scenes
 		go.AddComponent<ParticleAnimator>();
 	}
 
-	static ZomShotLauncher Launcher(GameObject carrier, GameObject smoke, ConstantForce rocket)
+	/// <summary>A launcher held at the carrier's chest, forward by the given distance.</summary>
+	static ZomShotLauncher Launcher(GameObject carrier, float forward, GameObject smoke, ConstantForce rocket)
 	{
-		GameObject l = Obj("RocketLauncher", carrier, 0, 1, 1.5f);
+		GameObject l = Obj("RocketLauncher", carrier, 0, 1.5f, forward);
 		var launcher = l.AddComponent<ZomShotLauncher>();
 		launcher.smoke = smoke;
 		launcher.smokePosition = Obj("muzzle", l, 0, 0, 0.3f).transform;

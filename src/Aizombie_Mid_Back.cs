@@ -192,7 +192,9 @@ public class Aizombie_Mid_Back : MonoBehaviour {
 			// frames, while the behaviour itself lasts about 278 frames.
 			dmgDelay -= 0.3f;
 			if(dmgDelay <= 0){
-				BroadcastMessage("ZomShot");
+				// Reload time 0: the frame counter above spaces the shots. Boxed, so the zero is not
+				// taken for a SendMessageOptions value.
+				BroadcastMessage("ZomShot", (object)0f);
 				dmgDelay = MaxDelay;
 			}
 			

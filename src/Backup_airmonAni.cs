@@ -79,7 +79,7 @@ public class Backup_airmonAni : MonoBehaviour {
 					}
 				}
 				else
-					Attack();
+					StartCoroutine(Attack());
 			}
 		}
 	}
@@ -131,7 +131,7 @@ public class Backup_airmonAni : MonoBehaviour {
 		_animation[shotAnimation.name].wrapMode = WrapMode.ClampForever;
 		_animation.Play(shotAnimation.name);
 		
-		BroadcastMessage("Fire", shotAnimation.length);
+		BroadcastMessage("ZomShot", shotAnimation.length);
 		
 		yield return new WaitForSeconds(shotAnimation.length);
 	
@@ -147,7 +147,7 @@ public class Backup_airmonAni : MonoBehaviour {
 			IsSearch = false;
 			
 		// 6key 발사
-		BroadcastMessage("Fire", shotAnimation.length);
+		BroadcastMessage("ZomShot", shotAnimation.length);
 		
 		yield return new WaitForSeconds(runAnimation.length);
 	}
