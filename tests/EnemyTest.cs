@@ -7,25 +7,8 @@ public class EnemyTest : StageTest
 {
 	static readonly Vector3 Low = new Vector3(0, 0.5f, 0);
 
-	/// <summary>Places a prefab and returns the newest object with the given script.</summary>
-	static T Place<T>(string prefab, float x, float z, int gun = 1) where T : Component
-	{
-		Spawn(prefab, x, 0, z);
-		Wait(0.02f);
-		return Live<T>().Last();
-	}
-
-	static string Clip(Component c) { return c.GetComponent<Animation>().playing; }
 	static string Texture(GameObject go) { return go.GetComponent<Renderer>().material.mainTexture.name; }
 	static int Count(string name) { return Host.AllActive().Count(o => o.name == name); }
-
-	/// <summary>Places a Bullet in the body's way, as the game meets bodies with bullets.</summary>
-	static void Bullet(Component body, float height)
-	{
-		Vector3 p = body.transform.position;
-		Spawn("Bullet", p.x, p.y + height, p.z);
-		Wait(0.04f);
-	}
 
 	/// <summary>Holds the button on a point until done, or for at most the given seconds.</summary>
 	static void Hold(Vector3 point, System.Func<bool> done, float seconds)
@@ -146,7 +129,7 @@ public class EnemyTest : StageTest
 		GameObject body = Host.AllActive().Last(o => o.GetComponent<Animation>() != null && o.GetComponent<MonoBehaviour>() != null);
 		bool flying = prefab == "Prefab_zom5";
 		int effects = Count("Impect(Clone)");
-		if (bullet) Bullet(body.transform, flying ? 0 : 1);
+		if (bullet) SpawnAt("Bullet", body.transform, flying ? 0 : 1);
 		else { Fire(body.transform.position + Low, 0.02f); Wait(0.02f); }
 		Assert.Equal(flinch, Clip(body.transform).Contains("mg"));
 		if (!bullet && !flinch) Assert.Equal(effects + 1, Count("Impect(Clone)"));
@@ -271,11 +254,11 @@ public class EnemyTest : StageTest
 		Assert.StartsWith("zomGirl_0", Texture(Objects("zomGirl").Last()));
 		Assert.InRange(girl.transform.position.z, 16.9f, 29.1f);
 		Assert.StartsWith("ani_", Clip(girl));
-		Bullet(girl, 1);
+		SpawnAt("Bullet", girl, 1);
 		Assert.Equal(2, Count("Impect(Clone)"));
 		Assert.Equal("ani_Dmg01", Clip(girl));
 		Wait(1.2f);
-		Bullet(girl, 1);
+		SpawnAt("Bullet", girl, 1);
 		Assert.Equal("ani_Die01", Clip(girl));
 		Assert.Null(girl.GetComponent<Collider>());
 		Wait(4.1f);
@@ -384,12 +367,12 @@ public class EnemyTest : StageTest
 		Vector3 at = air.transform.position;
 		Wait(0.5f);
 		Assert.Equal(start.y * 0.5f, Vector3.Distance(at, air.transform.position), 1);
-		Bullet(air, 0);
+		SpawnAt("Bullet", air, 0);
 		Assert.Equal("dmgAni_1", Clip(air));
 		Wait(1.2f);
-		Bullet(air, 0);
+		SpawnAt("Bullet", air, 0);
 		Wait(1.2f);
-		Bullet(air, 0);
+		SpawnAt("Bullet", air, 0);
 		Assert.Equal("die_01Ani", Clip(air));
 		float y = air.transform.position.y;
 		Wait(0.5f);

@@ -71,6 +71,24 @@ public abstract class StageTest : GameTest
 		Host.MouseUp();
 	}
 
+	/// <summary>Places a prefab and returns the newest object with the given script.</summary>
+	protected static T Place<T>(string prefab, float x, float z) where T : Component
+	{
+		Spawn(prefab, x, 0, z);
+		Wait(0.02f);
+		return Live<T>().Last();
+	}
+
+	protected static string Clip(Component c) { return c.GetComponent<Animation>().playing; }
+
+	/// <summary>Places a Bullet or Rocket where the body stands, as one flying in would meet it.</summary>
+	protected static void SpawnAt(string prefab, Component body, float height)
+	{
+		Vector3 p = body.transform.position;
+		Spawn(prefab, p.x, p.y + height, p.z);
+		Wait(0.04f);
+	}
+
 	/// <summary>Shoots whatever monster stands nearest until the kill count shows, or time runs out.</summary>
 	protected static void Hunt(int kills, float seconds)
 	{

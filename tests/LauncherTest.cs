@@ -5,23 +5,7 @@ using Xunit;
 /// <summary>J17 rocket launcher, J18 backup flyer and walking civilian, J19 small props.</summary>
 public class LauncherTest : StageTest
 {
-	static T Place<T>(string prefab, float x, float z) where T : Component
-	{
-		Spawn(prefab, x, 0, z);
-		Wait(0.02f);
-		return Live<T>().Last();
-	}
-
-	static string Clip(Component c) { return c.GetComponent<Animation>().playing; }
 	static int Rockets { get { return Objects("Rocket(Clone)").Length; } }
-
-	/// <summary>Places a rocket where the body stands, as one flying in would meet it.</summary>
-	static void RocketAt(Component body)
-	{
-		Vector3 p = body.transform.position;
-		Spawn("Rocket", p.x, p.y + 1, p.z);
-		Wait(0.04f);
-	}
 
 	[Fact]
 	public void LauncherZombieFiresRocketsWithSmokeInItsSecondAttack()
@@ -114,7 +98,7 @@ public class LauncherTest : StageTest
 		int fired = Rockets;
 		Wait(2.1f);
 		Assert.True(Rockets > fired);
-		string[] clips = Enumerable.Range(1, 10).Select(k => { RocketAt(flyer); return Clip(flyer); }).ToArray();
+		string[] clips = Enumerable.Range(1, 10).Select(k => { SpawnAt("Rocket", flyer, 1); return Clip(flyer); }).ToArray();
 		Assert.Equal(0, flyer.Health);
 		Assert.Equal("dmg_01Animation", clips[1]);
 		Assert.Equal("dmg_01Animation", clips[4]);
@@ -135,11 +119,11 @@ public class LauncherTest : StageTest
 		Assert.True(walker == null);
 		Assert.Empty(Objects("Ai_people_Back(Clone)"));
 		var target = Place<Ai_people_Back>("Ai_people_Back", 6, 16);
-		RocketAt(target);
+		SpawnAt("Rocket", target, 1);
 		Assert.Equal(40, target.Health);
 		Assert.Equal("dmg_01Animation", Clip(target));
-		RocketAt(target);
-		RocketAt(target);
+		SpawnAt("Rocket", target, 1);
+		SpawnAt("Rocket", target, 1);
 		Assert.Equal("die_01Animation", Clip(target));
 		Wait(4);
 		Assert.True(target == null);
