@@ -119,7 +119,7 @@ public static class Scenes
 
 		GameObject impact = Add("Impect", new GameObject("Impect"));
 		impact.AddComponent<Impect_Delay>();
-		Host.Resources["Impect/impect_BulletBauns"] = Host.Prefab(impact);
+		Host.Resources["Impect/impect_BulletBauns"] = impact;
 
 		GameObject coin = new GameObject("prefab_Coin");
 		Fill(coin.AddComponent<Coin>(), null, impact);
@@ -294,11 +294,14 @@ public static class Scenes
 		GameObject hud = Add("HUD", new GameObject("HUD"));
 		hud.AddComponent<TimeScoreUI>();
 		hud.AddComponent<HitPointUI>().player = cam.GetComponent<Camera>();
+
+		foreach (GameObject prefab in Catalogue.Values) Host.Prefab(prefab);
 	}
 
+	/// <summary>Puts a prefab in the catalogue; the scene takes them all out of play once built.</summary>
 	static GameObject Add(string name, GameObject prefab)
 	{
-		Catalogue[name] = Host.Prefab(prefab);
+		Catalogue[name] = prefab;
 		return prefab;
 	}
 

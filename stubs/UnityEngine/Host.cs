@@ -84,12 +84,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>Marks a built object as a prefab: out of the scene, never run.</summary>
-		public static T Prefab<T>(T go) where T : Object
+		public static void Prefab(GameObject go)
 		{
-			GameObject g = go as GameObject;
-			roots.Remove(g);
-			MarkAsset(g);
-			return go;
+			roots.Remove(go);
+			MarkAsset(go);
 		}
 		static void MarkAsset(GameObject g)
 		{
@@ -173,8 +171,8 @@ namespace UnityEngine
 				if (rb == null || rb.isKinematic) { if (rb != null) rb.force = Vector3.zero; continue; }
 				ConstantForce cf = go.GetComponent<ConstantForce>();
 				Vector3 f = rb.force;
-				if (cf != null && cf.enabled) f = f + cf.force + go.transform.rotation * cf.relativeForce;
-				rb.velocity = rb.velocity + f * (dt / rb.mass);
+				if (cf != null && cf.enabled) f = f + go.transform.rotation * cf.relativeForce;
+				rb.velocity = rb.velocity + f * dt;
 				rb.force = Vector3.zero;
 				go.transform.position = go.transform.position + rb.velocity * dt;
 			}

@@ -64,10 +64,8 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public float mass = 1;
 		public Vector3 velocity;
 		internal Vector3 force;
-		public Vector3 position { get { return transform.position; } }
 		public void AddForce(Vector3 f) { force = force + f; }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 		/// <summary>Pushes away from the centre, less with distance and none beyond the radius.</summary>
@@ -80,10 +78,9 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Adds its force (and its relative force, turned with the object) each physics step.</summary>
+	/// <summary>Adds its relative force, turned with the object, each physics step.</summary>
 	public class ConstantForce : Behaviour
 	{
-		public Vector3 force;
 		public Vector3 relativeForce;
 	}
 
@@ -100,7 +97,6 @@ namespace UnityEngine
 		public Collider collider;
 		public Transform transform { get { return collider.transform; } }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public struct Ray
@@ -116,7 +112,6 @@ namespace UnityEngine
 		public Vector3 point, normal;
 		public float distance;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public static class Physics

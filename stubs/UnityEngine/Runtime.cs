@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float timeScale = 1;
 		public static float timeSinceLevelLoad { get { return (float)(Host.time - Host.levelStart); } }
-		public static int frameCount { get { return Host.frame; } }
 	}
 
 	public enum KeyCode { None, Escape, LeftArrow, RightArrow }
@@ -55,9 +54,7 @@ namespace UnityEngine
 	{
 		internal static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 		public static int GetInt(string key, int defaultValue) { int v; return ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static void SetInt(string key, int value) { ints[key] = value; }
-		public static bool HasKey(string key) { return ints.ContainsKey(key); }
 		public static void DeleteAll() { ints.Clear(); }
 	}
 
@@ -85,7 +82,7 @@ namespace UnityEngine
 		public static readonly Texture2D whiteTexture = new Texture2D("white");
 	}
 	public class GUISkin : ScriptableObject { }
-	public class GUIText : Behaviour { public string text; }
+	public class GUIText : Behaviour { }
 
 	/// <summary>One thing OnGUI drew this frame, kept for the host to show.</summary>
 	public sealed class GuiItem
