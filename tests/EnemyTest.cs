@@ -28,7 +28,6 @@ public class EnemyTest : StageTest
 	public void ZombieWalksInAttacksAndDiesWithACoinForItsLook()
 	{
 		Start("Stage_A", 1);
-		Wait(0.02f);
 		var zombie = Place<Ai_zombie_Base>("Prefab_zom1", 0, 20);
 		Assert.Equal("zombie_01", Texture(zombie.ManMapping));
 		Assert.Equal(100, zombie.zombieHealth);
@@ -66,7 +65,6 @@ public class EnemyTest : StageTest
 	public void HeadHitsCostThreeTimesButOnceForTheDogLook(int seed, int left)
 	{
 		Start("Stage_A", seed);
-		Wait(0.02f);
 		var zombie = Place<Ai_zombie_Base>("Prefab_zom1", 0, 10);
 		Wait(0.5f);
 		Fire(Objects("head")[0].transform.position, 0.02f);
@@ -80,7 +78,6 @@ public class EnemyTest : StageTest
 		for (int seed = 1; seed <= 6; seed++)
 		{
 			Start("Stage_A", seed, ("currentGun", 2));
-			Wait(0.02f);
 			var zombie = Place<Ai_zombie_Base>("Prefab_zom1", 0, 10);
 			string look = Texture(zombie.ManMapping);
 			Wait(0.5f);
@@ -96,7 +93,6 @@ public class EnemyTest : StageTest
 	public void HitsAfterDeathAreIgnored()
 	{
 		Start("Stage_A", 1, ("currentGun", 2));
-		Wait(0.02f);
 		var zombie = Place<Ai_zombie_Base>("Prefab_zom1", 0, 10);
 		Wait(0.5f);
 		Fire(zombie.transform.position + Low, 0.02f);
@@ -123,7 +119,6 @@ public class EnemyTest : StageTest
 	public void EachKindFlinchesOnlyAtItsHealthSteps(string prefab, int gun, bool bullet, bool flinch)
 	{
 		Start("Stage_A", 1, ("currentGun", gun));
-		Wait(0.02f);
 		Spawn(prefab, 0, 0, 10);
 		Wait(0.1f);
 		GameObject body = Host.AllActive().Last(o => o.GetComponent<Animation>() != null && o.GetComponent<MonoBehaviour>() != null);
@@ -139,7 +134,6 @@ public class EnemyTest : StageTest
 	public void DogRunsInBitesOncePerAttackClipAndDiesAfterFiveSeconds()
 	{
 		Start("Stage_A", 1, ("currentGun", 2));
-		Wait(0.02f);
 		var dog = Place<Ai_zombie_Dog>("Prefab_zom2", 0, 14);
 		Assert.Equal("zDog_01", Texture(dog.ManMapping));
 		for (int i = 0; i < 600 && Clip(dog) != "attk_01Ani"; i++) Wait(0.02f);
@@ -164,7 +158,6 @@ public class EnemyTest : StageTest
 	public void TreeShakesThenBurstsIntoFiveWormsThatWalkInAndDie()
 	{
 		Start("Stage_A", 3);
-		Wait(0.02f);
 		Spawn("obj_warmTree", -3, 0, 4);
 		Wait(0.02f);
 		GameObject tree = Objects("warmTree").Last();
@@ -194,7 +187,6 @@ public class EnemyTest : StageTest
 	public void EggHitsSpawnWormsAndABrokenEggStopsTheTreesBurst(bool eggFirst, int worms)
 	{
 		Start("Stage_A", 3);
-		Wait(0.02f);
 		Spawn("obj_warmTree", -3, 0, 20);
 		Wait(0.02f);
 		GameObject tree = Objects("warmTree").Last(), egg = Objects("warmEgg").Last();
@@ -209,7 +201,6 @@ public class EnemyTest : StageTest
 	public void TextPlanShakesPerHitCollapsesAtZeroAndIgnoresLaterHits()
 	{
 		Start("Stage_A", 3);
-		Wait(0.02f);
 		var plan = Live<Base_TextPlan>()[0];
 		Vector3 at = plan.transform.position;
 		Fire(at + new Vector3(0, 1, 0), 0.02f);
@@ -228,7 +219,6 @@ public class EnemyTest : StageTest
 	public void CivilianWalksToTheLineFlinchesAndDiesCostingTwenty()
 	{
 		Start("Stage_A", 3);
-		Wait(0.02f);
 		var person = Place<Ai_people>("Prefab_people", 3, 12);
 		Assert.Equal("people_03", Texture(person.ManMapping.gameObject));
 		Wait(1);
@@ -249,7 +239,6 @@ public class EnemyTest : StageTest
 	public void GirlComesFromBeyondHerMidpointAndDiesOfBullets()
 	{
 		Start("Stage_A", 1, ("currentGun", 2));
-		Wait(0.02f);
 		var girl = Place<Ai_zombie_Girl>("Prefab_zom3", 0, 0);
 		Assert.StartsWith("zomGirl_0", Texture(Objects("zomGirl").Last()));
 		Assert.InRange(girl.transform.position.z, 16.9f, 29.1f);
@@ -270,7 +259,6 @@ public class EnemyTest : StageTest
 	public void BulletsBurstOnContactOrGoAfterASecondAndAHalf()
 	{
 		Start("Stage_A", 3);
-		Wait(0.02f);
 		Spawn("Bullet", 0, 8, 0);
 		Wait(1.5f);
 		Assert.Single(Objects("Bullet(Clone)"));
@@ -287,7 +275,6 @@ public class EnemyTest : StageTest
 	public void CoinSpinsFlashesGreyWhenHitAndOtherwiseGoesAfterTwoHundredFrames()
 	{
 		Start("Stage_A", 3);
-		Wait(0.02f);
 		Spawn("prefab_Coin", 0, 8, 5);
 		Spawn("prefab_Coin", 3, 8, 5);
 		Wait(0.02f);
@@ -312,7 +299,6 @@ public class EnemyTest : StageTest
 	public void MidZombieZonesRedden_BreakIntoHurtClips_AndFourteenBreaksKillIt()
 	{
 		Start("Stage_A", 3);
-		Wait(0.02f);
 		var mid = Place<Ai_zombie_Mid>("Prefab_zom4", 0, 0);
 		Assert.Equal(new Vector3(0, 0, 16.5f), mid.transform.position);
 		Assert.StartsWith("ani_opn0", Clip(mid));
@@ -342,7 +328,6 @@ public class EnemyTest : StageTest
 	public void MidZombiesSecondShotShakesTheCamera()
 	{
 		Start("Stage_A", 7);
-		Wait(0.02f);
 		var mid = Place<Ai_zombie_Mid>("Prefab_zom4", 0, 0);
 		Vector3 home = Camera.main.transform.position;
 		for (int i = 0; i < 1000 && Clip(mid) != "ani_Shot02"; i++) Wait(0.02f);
@@ -358,7 +343,6 @@ public class EnemyTest : StageTest
 	public void FlyingMonsterFliesInAtItsHeightsSpeedAndFallsWhenShotDown()
 	{
 		Start("Stage_A", 3);
-		Wait(0.02f);
 		var air = Place<Ai_airMon>("Prefab_zom5", 0, 0);
 		Vector3 start = air.transform.position;
 		Assert.InRange(start.y, 2.5f, 3.5f);

@@ -9,12 +9,13 @@ public abstract class GameTest
 {
 	static GameTest() { Scenes.Register(); Host.Output = null; }
 
-	/// <summary>A clean start with seeded Random and the given saved prefs, then the scene.</summary>
+	/// <summary>A clean start with seeded Random and the given saved prefs, then the scene's first frame.</summary>
 	protected static void Start(string scene, int seed, params (string key, int value)[] prefs)
 	{
 		Host.Reset(seed);
 		foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
 		Host.LoadScene(scene);
+		Wait(0.02f);
 	}
 
 	protected static void Wait(float seconds) { Host.Run(seconds); }

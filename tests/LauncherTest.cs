@@ -11,7 +11,6 @@ public class LauncherTest : StageTest
 	public void LauncherZombieFiresRocketsWithSmokeInItsSecondAttack()
 	{
 		Start("Stage_A", 15);
-		Wait(0.02f);
 		var zombie = Place<Aizombie_Mid_Back>("Aizombie_Mid_Back", 0, 10);
 		Wait(0.02f);
 		Assert.Equal("attk_02", Clip(zombie));
@@ -35,7 +34,6 @@ public class LauncherTest : StageTest
 	public void LauncherWaitsItsReloadTimeAndRefillsTwentyAfterTwoSeconds()
 	{
 		Start("Stage_A", 2);
-		Wait(0.02f);
 		var launcher = Place<Aizombie_Mid_Back>("Aizombie_Mid_Back", 0, 10).RocketLauncher;
 		launcher.SendMessage("ZomShot", 2f);
 		Assert.Equal(20, launcher.ammoCount);
@@ -63,7 +61,6 @@ public class LauncherTest : StageTest
 	public void ABurstPushesOnlyDestructibleRigidbodies()
 	{
 		Start("Stage_A", 2);
-		Wait(0.02f);
 		var crate = new GameObject("crate") { tag = "Destructible" };
 		crate.transform.position = new Vector3(-5, 0, 5);
 		crate.AddComponent<BoxCollider>();
@@ -86,7 +83,6 @@ public class LauncherTest : StageTest
 	public void BackupFlyerShootsOnceRunningInAttacksAtItsTargetAndTakesTenRockets()
 	{
 		Start("Stage_A", 3);
-		Wait(0.02f);
 		var flyer = Place<Backup_airmonAni>("Backup_airmonAni", 0, 20);
 		Wait(0.02f);
 		Assert.Equal("runAnimation", Clip(flyer));
@@ -112,7 +108,6 @@ public class LauncherTest : StageTest
 	public void WalkingCivilianGoesToThePlayerOrFallsToRockets()
 	{
 		Start("Stage_A", 2);
-		Wait(0.02f);
 		var walker = Place<Ai_people_Back>("Ai_people_Back", 6, 16);
 		Assert.StartsWith("people_0", walker.GetComponent<Renderer>().material.mainTexture.name);
 		for (int i = 0; i < 1000 && walker != null; i++) Wait(0.02f);
@@ -133,7 +128,6 @@ public class LauncherTest : StageTest
 	public void SmallPropsImpactSkyBubbleHudAndOverlay()
 	{
 		Start("Stage_A", 1);
-		Wait(0.02f);
 		Spawn("Impect", 0, 0, 5);
 		Wait(0.1f);
 		Assert.Single(Objects("Impect(Clone)"));

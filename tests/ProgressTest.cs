@@ -40,7 +40,6 @@ public class ProgressTest : StageTest
 	public void StageSelectOpensUnlockedButtonsShakesLockedOnesAndStartsTheChosenStage()
 	{
 		Start("StageSelect", 2);
-		Wait(0.02f);
 		Assert.Equal("Ani_Open", Clip(1));
 		Assert.Equal("StageImage", Texture(1));
 		Assert.All(Enumerable.Range(2, 13), i => Assert.Equal("StageNonImage", Texture(i)));
@@ -60,7 +59,6 @@ public class ProgressTest : StageTest
 	public void ButtonImagesFollowTheHighestUnlockedStageAndALockedButtonSelectsNothing()
 	{
 		Start("StageSelect", 2, ("HightStage", 3), ("currentStage", 2));
-		Wait(0.02f);
 		Assert.Equal(new[] { "StageClearImage", "StageClearImage", "StageImage", "StageNonImage" }, Enumerable.Range(1, 4).Select(Texture));
 		Host.MousePosition = Camera.main.WorldToScreenPoint(Objects("Button4")[0].transform.position);
 		Host.MouseDown();

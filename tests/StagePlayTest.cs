@@ -22,7 +22,6 @@ public class StagePlayTest : StageTest
 	public void StageStartsFadingFromBlackWithItsPropsAndABannerRequest()
 	{
 		Start("Stage_A", 1);
-		Wait(0.02f);
 		Assert.True(Fade.a > 0.95f && Fade.r == 0);
 		Wait(1.5f);
 		Assert.InRange(Fade.a, 0.45f, 0.55f);
@@ -41,7 +40,6 @@ public class StagePlayTest : StageTest
 	public void SavedGunSetsRoundsIntervalAndDamage(int gun, int rounds, int shotsInASecond, int damage)
 	{
 		Start("Stage_A", 4, ("currentGun", gun));
-		Wait(0.02f);
 		Assert.Equal("" + rounds, Rounds);
 		Fire(TreeTop, 1);
 		Assert.Equal("" + (rounds - shotsInASecond), Rounds);
@@ -108,7 +106,6 @@ public class StagePlayTest : StageTest
 	public void GunThreeRefillsToFive()
 	{
 		Start("Stage_A", 4, ("currentGun", 3));
-		Wait(0.02f);
 		Fire(TreeTop, 4);
 		Assert.True(Shows("Reload"));
 		Wait(1.1f);
@@ -140,7 +137,6 @@ public class StagePlayTest : StageTest
 	public void SpawnDelayShortensWithKills(int kills, float firstSpawn)
 	{
 		Start("Stage_A", 7, ("currentStage", 14));
-		Wait(0.02f);
 		Kills(kills);
 		Wait(firstSpawn - 0.06f);
 		Assert.Empty(Spawned);
@@ -152,7 +148,6 @@ public class StagePlayTest : StageTest
 	public void LevelRisesEveryTwentyKillsAndStrengthensNewZombies()
 	{
 		Start("Stage_A", 2, ("currentStage", 14));
-		Wait(0.02f);
 		float[] levels = { 1.2f, 1.4f, 1.6f, 1.8f };
 		foreach (float level in levels)
 		{
@@ -171,7 +166,6 @@ public class StagePlayTest : StageTest
 	public void CiviliansComeAtTheStagesFirstCountThenAtEachDoubling()
 	{
 		Start("Stage_A", 2, ("currentStage", 2));
-		Wait(0.02f);
 		int[] civilians = Enumerable.Range(1, 9).Select(k => { Kills(1); return Objects("Prefab_people(Clone)").Length; }).ToArray();
 		Assert.Equal(new[] { 0, 0, 0, 1, 1, 1, 1, 2, 2 }, civilians);
 	}
@@ -180,7 +174,6 @@ public class StagePlayTest : StageTest
 	public void RescuesHealButNeverAboveFull()
 	{
 		Start("Stage_A", 2);
-		Wait(0.02f);
 		ManagerObject.SendMessage("Damige");
 		Spawn("Prefab_people", 0, 0, 3);
 		Wait(10);
