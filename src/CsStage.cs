@@ -1,6 +1,7 @@
 /// <summary>
 /// Stage tables for stages 1 to 14 (row 0 unused). A monsterM row's length is the stage's monster
-/// count; a stageM row holds the spawn delay at [3] and the kills before the first civilian at [4].
+/// count; a stageM row holds the spawn delay at [3] and the kills before the first civilian at [4]
+/// (the other columns are not read).
 /// </summary>
 public class CsStage {
 
@@ -12,19 +13,19 @@ public class CsStage {
 
 	public static int[][] stageM = {
 		new int[] { 0, 0, 0, 4, 0 },
-		new int[] { 1, 0, 0, 4, 3 },
-		new int[] { 2, 0, 0, 4, 4 },
-		new int[] { 3, 0, 0, 4, 5 },
-		new int[] { 4, 0, 0, 4, 6 },
-		new int[] { 5, 0, 0, 4, 7 },
-		new int[] { 6, 0, 0, 4, 8 },
-		new int[] { 7, 0, 0, 4, 9 },
-		new int[] { 8, 0, 0, 4, 10 },
-		new int[] { 9, 0, 0, 4, 11 },
-		new int[] { 10, 0, 0, 4, 12 },
-		new int[] { 11, 0, 0, 4, 13 },
-		new int[] { 12, 0, 0, 4, 14 },
-		new int[] { 13, 0, 0, 4, 15 },
-		new int[] { 14, 0, 0, 4, 16 },
+		new int[] { 0, 0, 0, 4, 3 },
+		new int[] { 0, 0, 0, 4, 4 },
+		new int[] { 0, 0, 0, 4, 5 },
+		new int[] { 0, 0, 0, 4, 6 },
+		new int[] { 0, 0, 0, 4, 7 },
+		new int[] { 0, 0, 0, 4, 8 },
+		new int[] { 0, 0, 0, 4, 9 },
+		new int[] { 0, 0, 0, 4, 10 },
+		new int[] { 0, 0, 0, 4, 11 },
+		new int[] { 0, 0, 0, 4, 12 },
+		new int[] { 0, 0, 0, 4, 13 },
+		new int[] { 0, 0, 0, 4, 14 },
+		new int[] { 0, 0, 0, 4, 15 },
+		new int[] { 0, 0, 0, 4, 16 },
 	};
 }
