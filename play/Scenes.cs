@@ -65,7 +65,7 @@ public static class Scenes
 				if (f.GetValue(script) != null) continue;
 				if (f.FieldType == typeof(AnimationClip) && anim != null)
 				{
-					var clip = new AnimationClip(f.Name, f.Name.StartsWith("shotPose") ? 1.5f : 1f);
+					var clip = new AnimationClip(f.Name, f.Name.StartsWith("shotPose") ? 2.5f : 1f);
 					anim.AddClip(clip, clip.name);
 					f.SetValue(script, clip);
 				}

@@ -18,7 +18,9 @@ public class ProgressTest : StageTest
 		Animation cobra = Objects("Cobra")[0].GetComponent<Animation>();
 		Assert.Equal("shotPose_Weapon" + gun, cobra.playing);
 		Assert.Equal(gun == 2, Objects("Weapon2").Length == 1);
-		Wait(1.5f);
+		Wait(2.2f);
+		Assert.Equal("shotPose_Weapon" + gun, cobra.playing);
+		Wait(0.2f);
 		Assert.Equal("idle_Weapon" + gun, cobra.playing);
 		Host.MouseDown();
 		Wait(0.1f);
