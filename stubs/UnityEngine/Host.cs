@@ -351,7 +351,7 @@ namespace UnityEngine
 		static readonly Assembly engine = typeof(Host).Assembly;
 
 		/// <summary>Copies an object, its components and children; references inside the copy point at the copies.</summary>
-		internal static GameObject Clone(GameObject source, Transform parent, Dictionary<Object, Object> map)
+		internal static GameObject Clone(GameObject source, Dictionary<Object, Object> map)
 		{
 			GameObject copy = Copy(source, null, map);
 			foreach (var pair in map.ToList())

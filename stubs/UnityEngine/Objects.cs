@@ -37,7 +37,7 @@ namespace UnityEngine
 			Component c = original as Component;
 			GameObject source = c != null ? c.gameObject : (GameObject)original;
 			var map = new Dictionary<Object, Object>();
-			GameObject copy = Host.Clone(source, null, map);
+			GameObject copy = Host.Clone(source, map);
 			copy.name = source.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
