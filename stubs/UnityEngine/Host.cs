@@ -203,13 +203,18 @@ namespace UnityEngine
 				if (c is MonoBehaviour && !c.destroyed && ((MonoBehaviour)c).awoken) Message((MonoBehaviour)c, "OnCollisionEnter", collision);
 		}
 
-		/// <summary>Calls a lifecycle method if the script has one; a coroutine is started.</summary>
+		/// <summary>Calls a lifecycle method if the script has one.</summary>
 		static void Message(MonoBehaviour b, string name, object arg)
 		{
 			MethodInfo m = FindMethod(b.GetType(), name, arg == null ? 0 : 1);
-			if (m == null) return;
-			object r = Call(b, m, arg == null ? null : new[] { arg });
-			if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r);
+			if (m != null) Run(b, m, arg == null ? null : new[] { arg });
+		}
+
+		/// <summary>Calls the method; one that returns an IEnumerator is started as a coroutine, as the engine does.</summary>
+		static void Run(MonoBehaviour b, MethodInfo m, object[] args)
+		{
+			IEnumerator routine = Call(b, m, args) as IEnumerator;
+			if (routine != null) StartCoroutine(b, routine);
 		}
 
 		/// <summary>Awake on each behaviour of an active scene object and its children that has not woken yet.</summary>
@@ -290,14 +295,12 @@ namespace UnityEngine
 				if (hasValue && one != null && (value == null || one.GetParameters()[0].ParameterType.IsInstanceOfType(value)))
 				{
 					received = true;
-					object r = Call(b, one, new[] { value });
-					if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r);
+					Run(b, one, new[] { value });
 				}
 				else if (none != null)
 				{
 					received = true;
-					object r = Call(b, none, null);
-					if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r);
+					Run(b, none, null);
 				}
 				else if (one != null)
 				{
