@@ -198,8 +198,9 @@ namespace UnityEngine
 	/// <summary>Unity's Random: int ranges exclude the maximum, float ranges include both ends.</summary>
 	public static class Random
 	{
-		static System.Random rnd = new System.Random(0);
-		static int seedValue;
+		// Seeded from the clock at startup, as the engine seeds it anew each launch.
+		static int seedValue = System.Environment.TickCount;
+		static System.Random rnd = new System.Random(seedValue);
 		public static int seed { get { return seedValue; } set { seedValue = value; rnd = new System.Random(value); } }
 		public static int Range(int min, int max)
 		{

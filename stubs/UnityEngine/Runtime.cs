@@ -50,12 +50,39 @@ namespace UnityEngine
 		public static void Quit() { Host.QuitRequested = true; }
 	}
 
+	/// <summary>Player preferences, kept between runs as key=value lines in PlayerPrefs.txt in the folder the game is started from.</summary>
 	public static class PlayerPrefs
 	{
-		internal static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-		public static int GetInt(string key, int defaultValue) { int v; return ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { ints[key] = value; }
-		public static void DeleteAll() { ints.Clear(); }
+		const string file = "PlayerPrefs.txt";
+		static Dictionary<string, int> ints;
+
+		/// <summary>The saved ints, read from the file on first use.</summary>
+		static Dictionary<string, int> Ints
+		{
+			get
+			{
+				if (ints != null) return ints;
+				ints = new Dictionary<string, int>();
+				if (System.IO.File.Exists(file))
+					foreach (string line in System.IO.File.ReadAllLines(file))
+					{
+						int eq = line.IndexOf('='), v;
+						if (eq > 0 && int.TryParse(line.Substring(eq + 1), out v)) ints[line.Substring(0, eq)] = v;
+					}
+				return ints;
+			}
+		}
+
+		public static int GetInt(string key, int defaultValue) { int v; return Ints.TryGetValue(key, out v) ? v : defaultValue; }
+		public static void SetInt(string key, int value) { Ints[key] = value; Save(); }
+		public static void DeleteAll() { ints = new Dictionary<string, int>(); Save(); }
+
+		static void Save()
+		{
+			var lines = new List<string>();
+			foreach (var p in ints) lines.Add(p.Key + "=" + p.Value);
+			System.IO.File.WriteAllLines(file, lines);
+		}
 	}
 
 	/// <summary>Writes each line to standard output and keeps it in Host.Log.</summary>
