@@ -170,6 +170,7 @@ public class Ai_people : MonoBehaviour
 			// Only exact values flinch: with 40 health and damage 10 this hits at 30 and 20;
 			// damage 5 hits at 30, 25 and 20; other damage values may never match.
 			if(zombieHealth == 30 || zombieHealth == 25 || zombieHealth == 20 ){
+				zombieState = State.Damige;
 				ZombieSwitch("Damige");
 			}
 			if(zombieHealth <= 0){
@@ -188,6 +189,7 @@ public class Ai_people : MonoBehaviour
 		firePoint.y += Random.Range(0.8f,1.6f);
 		firePoint.z -= 1;
 		if(zombieHealth == 30 || zombieHealth == 25 || zombieHealth == 20 ){
+			zombieState = State.Damige;
 			ZombieSwitch("Damige");
 		}
 		if(zombieHealth <= 0){

@@ -33,7 +33,7 @@ public class Ai_people_Back : MonoBehaviour {
 	public AnimationClip dmg_01Animation;
 	public AnimationClip die_01Animation;
 	
-	AudioClip sudDmg1, sudDie1, sudEnd;
+	public AudioClip sudDmg1, sudDie1, sudEnd;
 
 	// Use this for initialization
 	void Start () {
@@ -126,6 +126,8 @@ public class Ai_people_Back : MonoBehaviour {
 				// Clamping to 0 makes the Health > 0 check in Update stop movement for good.
 				Health = 0;
 				transform.Translate(0f,0f, -1f);
+				// Removing the collider stops later rockets from running the death again.
+				Destroy(collider);
 				StartCoroutine(die_01()); 
 			}
 		} 

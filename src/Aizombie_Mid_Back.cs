@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 public class Aizombie_Mid_Back : MonoBehaviour {
 	private AudioClip sudFire;
-	private AudioClip sudDmg1;
-	private AudioClip sudDmg2;
-	private AudioClip sudDmg3;
-	private AudioClip sudDie1;
+	public AudioClip sudDmg1;
+	public AudioClip sudDmg2;
+	public AudioClip sudDmg3;
+	public AudioClip sudDie1;
 	
 	public 	GameObject WayPoint1, WayPoint_Player;
 	public 	GameObject Target;

@@ -174,6 +174,7 @@ public class Backup_airmonAni : MonoBehaviour {
 			if(Health <= 0) {
 				StartCoroutine(die_01());
 				transform.Translate(0, 0, -5f);
+				Destroy(collider);
 			}
 		}
 	

@@ -10,7 +10,7 @@ public class Bomb : MonoBehaviour {
 	/// <summary>
 	/// Played at the bomb's position when it bursts.
 	/// </summary>
-	private AudioClip	sudBomb;								///<폭발사운드
+	public AudioClip	sudBomb;								///<폭발사운드
 	
 	/// <summary>
 	/// Pushed objects feel less force the farther they are from the centre, and none beyond this

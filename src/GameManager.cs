@@ -213,8 +213,8 @@ public class GameManager : MonoBehaviour {
         Debug.Log(zombieTotalOld);
         Debug.Log("GM_bulletDamige"+GM_bulletDamige);
 
-        // SM[3] is the spawn delay and SM[4] is the kill count for the first civilian. ZombieMaker
-        // resets the delay on its first pass, because zombieKill starts at 0.
+        // SM[3] is the spawn delay until the first kills shorten it, and SM[4] is the kill count for
+        // the first civilian.
         zombieDelay=SM[3];
         peoplenext=SM[4];
         Debug.Log(currentStage+" stage");
@@ -358,7 +358,7 @@ public class GameManager : MonoBehaviour {
             {
                     case 0:
                     {
-                        zombieDelay = 4f;
+                        zombieDelay = CsStage.stageM[currentStage][3];
                         break;
                     }
                     case 5:
@@ -539,6 +539,10 @@ public class GameManager : MonoBehaviour {
     void PeoKill()
     {
         pHp = pHp - 20;
+        if (pHp <= 0)
+        {
+            StartCoroutine("EndMenuTime");
+        }
     }
     void PeopleGoal()
     {

@@ -75,12 +75,12 @@ public class TimeScoreUI : MonoBehaviour
 		
 		//Draw our boxes
 		GUI.Box (new Rect(Screen.width-270,5,160,25),"");
-		GUI.Label (new Rect (Screen.width-260, 5, 70, 25),"LV: ");
-		GUI.Label (new Rect (Screen.width-160, 5, 70, 25),"게임시간: ");
+		GUI.Label (new Rect (Screen.width-260, 5, 70, 25),"LV: " + Level);
+		GUI.Label (new Rect (Screen.width-160, 5, 70, 25),"게임시간: " + (int)f_newTime);
 		GUI.Box (new Rect(Screen.width-270,35,120,25),"");
-		GUI.Label (new Rect (Screen.width-260, 35, 90, 25),"사람수: ");
+		GUI.Label (new Rect (Screen.width-260, 35, 90, 25),"사람수: " + int_peopleScore);
 		GUI.Box (new Rect(Screen.width-150,35,140,25),"");
-		GUI.Label (new Rect (Screen.width-140, 35, 90, 25),"좀비킬: ");
+		GUI.Label (new Rect (Screen.width-140, 35, 90, 25),"좀비킬: " + zKill);
 		
 	}
 

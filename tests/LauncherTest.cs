@@ -31,6 +31,24 @@ public class LauncherTest : StageTest
 	}
 
 	[Fact]
+	public void LauncherZombieBacksOffWhileHurtAndGoesOnceDead()
+	{
+		Start("Stage_A", 2);
+		var zombie = Place<Aizombie_Mid_Back>("Aizombie_Mid_Back", 0, 10);
+		zombie.dmg = true;
+		zombie.Dwhat = 1;
+		Wait(0.02f);
+		Assert.Equal("dmg_01", Clip(zombie));
+		Wait(1);
+		Assert.False(zombie.dmg);
+		zombie.Health = 0;
+		Wait(0.02f);
+		Assert.Equal("die_01", Clip(zombie));
+		Wait(3);
+		Assert.True(zombie == null);
+	}
+
+	[Fact]
 	public void LauncherWaitsItsReloadTimeAndRefillsTwentyAfterTwoSeconds()
 	{
 		Start("Stage_A", 2);
@@ -117,6 +135,9 @@ public class LauncherTest : StageTest
 		SpawnAt("Rocket", target, 1);
 		Assert.Equal(40, target.Health);
 		Assert.Equal("dmg_01Animation", Clip(target));
+		Wait(1.2f);
+		Assert.StartsWith("walk", Clip(target));
+		Assert.False(target.dmgPose);
 		SpawnAt("Rocket", target, 1);
 		SpawnAt("Rocket", target, 1);
 		Assert.Equal("die_01Animation", Clip(target));
@@ -153,7 +174,8 @@ public class LauncherTest : StageTest
 		Assert.False(StaticVars.b_isGameOver);
 		Wait(0.04f);
 		Assert.Equal(3, Host.Screen.Count(g => g.kind == "Box" && g.rect.x >= Screen.width - 270));
-		Assert.True(Shows("LV:"));
+		Wait(1);
+		Assert.True(Shows("LV: 1") && Shows("게임시간: 1") && Shows("사람수: 0") && Shows("좀비킬: 10"));
 
 		GameObject overlay = Objects("DamigeGUI")[0];
 		overlay.SendMessage("DamigeAction");

@@ -215,6 +215,19 @@ public class StagePlayTest : StageTest
 	}
 
 	[Fact]
+	public void ACivilianShotAtTwentyHpEndsTheGame()
+	{
+		Start("Stage_A", 2);
+		for (int i = 0; i < 8; i++) ManagerObject.SendMessage("Damige");
+		var person = Place<Ai_people>("Prefab_people", 0, 3);
+		Fire(person.transform.position + new Vector3(0, 0.8f, 0), 0.2f);
+		Wait(7);
+		Assert.True(Shows("GameOver"));
+		Wait(2);
+		Assert.Contains(Host.Screen, g => g.kind == "Button" && g.text == "MainMenu");
+	}
+
+	[Fact]
 	public void EscapePausesTimeSpawningAndFiring()
 	{
 		Start("Stage_A", 5);

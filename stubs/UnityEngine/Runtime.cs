@@ -169,7 +169,11 @@ namespace UnityEngine
 		public bool isPlaying;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
+		/// <summary>Plays the clip once; as in the engine, which times the one-shot by the clip's length, a missing clip throws.</summary>
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+		{
+			if (clip == null) throw new System.NullReferenceException("Object reference not set to an instance of an object");
+		}
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
